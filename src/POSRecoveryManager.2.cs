@@ -11,7 +11,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using GinApps.Windows.Forms;
 using Microsoft.SqlServer.Management.Common;
-using Microsoft.SqlServer.Management.Smo.Agent;
 using Oracle.ManagedDataAccess.Client;
 using Microsoft.Win32;
 

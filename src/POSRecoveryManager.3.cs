@@ -1,5 +1,3 @@
-using CPOS.Infrastructure.Models;
-using CPOS.Infrastructure.Models.Common;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using GinApps.Windows.Forms;

@@ -11,14 +11,7 @@ using Microsoft.SqlServer.Management.Common;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.Configuration.Install;
-using GinApps;
-using GinApps.Data;
 using Microsoft.Win32;
-using Tordarix;
-using Tordarix.CPOS.Entity;
-using Tordarix.CPOS.Service;
-using InfrastructurePreProcess;
-using Tordarix.Infrastructure;
 
 namespace POSRecoveryManager
 {
@@ -164,6 +157,16 @@ namespace POSRecoveryManager
             {
                 btnWizardNext.Enabled = false;
                 btnWizardPrevious.Enabled = true;
+                try
+                {
+                    UpdateDocumentSeries();
+                }
+                catch (Exception ex)
+                {
+                    lblTaskDocSeriesUpdate.Text = "Failed";
+                    CPOSMain.Logger.LogToFile("Problem occured while reading document series.\n\nReason:" + ex.Message);
+                    WindowsHelper.ShowMessage("Problem occured while reading document series.\n\nReason:" + ex.Message, MessageBoxIcon.Error);
+                }
             }
             else
             {

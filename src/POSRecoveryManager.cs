@@ -1,18 +1,10 @@
-using GinApps;
-using GinApps.ORM;
 using GinApps.Windows.Forms;
-using DevExpress.Utils;
-using AmazonAssets;
 using System;
 using System.Windows.Forms;
-using POSDtoHO;
-using POSService;
 using System.Data;
 using System.Data.SqlClient;
 using Oracle.ManagedDataAccess.Client;
 using System.IO;
-using CPOS.Infrastructure;
-using POSRecoveryManager.Utilities;
 
 using Microsoft.SqlServer.Management.Smo;
 using System.Configuration;
@@ -281,7 +273,7 @@ namespace POSRecoveryManager
 
         private bool TestOracleConnection() 
         {
-            using (OracleConnection oracle = new OracleConnection(_oracleConnection))
+            using (OracleConnection oracle = new OracleConnection("Data Source=" + BuildOracleDataSource() + ";User Id=" + txtOracleUser.Text + ";Password=" + txtOraclePassword.Text))
             {
                 try
                 {
@@ -387,7 +379,7 @@ namespace POSRecoveryManager
                 ExeConfigFilename = @"GinApps.Config"
             };
 
-            config = ConfigurationManager.OpenMappedExeConfiguration(configMap, ConfigurationUserLevel.None);
+            config = AppContext.CurrentConfiguration = ConfigurationManager.OpenMappedExeConfiguration(configMap, ConfigurationUserLevel.None);
 
             if (config.AppSettings.Settings["DatabaseType"].Value.ToUpper() == @"ORACLE")
                 _dbType = DBTypes.Oracle;
