@@ -376,7 +376,7 @@ namespace POSRecoveryManager
 
             var configMap = new ExeConfigurationFileMap
             {
-                ExeConfigFilename = @"GinApps.Config"
+                ExeConfigFilename = configFile
             };
 
             config = AppContext.CurrentConfiguration = ConfigurationManager.OpenMappedExeConfiguration(configMap, ConfigurationUserLevel.None);
