@@ -208,10 +208,10 @@ class Session
     {
         Func<string, object> value = text => text.StartsWith("@") ? parameters.First(p => p.ParameterName.Equals(text, StringComparison.OrdinalIgnoreCase)).Value
                                                                    : text.Trim('\'', '[', ']');
-        Match use = Regex.Match(sql, @"^\s*USE\s+(\w+)\s*;?\s*", RegexOptions.IgnoreCase);
+        Match use = Regex.Match(sql, @"^(\s*--[^\n]*)*\s*USE\s+(\w+)\s*;?\s*", RegexOptions.IgnoreCase);
         if (use.Success)
         {
-            Use(use.Groups[1].Value);
+            Use(use.Groups[2].Value);
             tokens.EnvChange(1, database, database);
             sql = sql.Substring(use.Length);
             if (sql.Trim().Length == 0)

@@ -137,7 +137,8 @@ static class ParameterValue
                 if (type == 0x68) return data[0] != 0;
                 if (type == 0x6D) return length == 8 ? BitConverter.ToDouble(data) : BitConverter.ToSingle(data);
                 if (type == 0x6F) return Epoch.AddDays(BitConverter.ToInt32(data)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(data, 4) / 0.3));
-                return length == 1 ? data[0] : length == 2 ? BitConverter.ToInt16(data) : length == 4 ? BitConverter.ToInt32(data) : BitConverter.ToInt64(data);
+                long integer = length == 1 ? data[0] : length == 2 ? BitConverter.ToInt16(data) : length == 4 ? BitConverter.ToInt32(data) : BitConverter.ToInt64(data);
+                return integer >= int.MinValue && integer <= int.MaxValue ? (object)(int)integer : integer; // int widens in PostgreSQL, bigint doesn't narrow
             }
             case 0x6A: case 0x6C:
             {
