@@ -301,7 +301,7 @@ namespace POSRecoveryManager
             try
             {
                 // Define a Backup object variable.
-                CPOSMain.Logger.LogToFile(string.Format("Initializing backup operation...", null));
+                CPOSMain.Logger.LogToFile("Initializing backup operation...");
                 Backup source = new Backup();
 
                 // Specify the type of backup, the description, the name, and the database to be backed up.
@@ -330,10 +330,10 @@ namespace POSRecoveryManager
                 source.SkipTapeHeader = true;
                 source.UnloadTapeAfter = true;
 
-                CPOSMain.Logger.LogToFile(string.Format("Backup started.", null));
+                CPOSMain.Logger.LogToFile("Backup started.");
                 //Execute sql server backup
                 source.SqlBackup(sqlServer);
-                CPOSMain.Logger.LogToFile(string.Format("Backup completed successfully.", null));
+                CPOSMain.Logger.LogToFile("Backup completed successfully.");
                 CPOSMain.Logger.LogToFile(string.Format("Backup file name: {0}.", sqlBackupFile));
 
                 GinApps.Windows.Forms.WindowsHelper.ShowMessage("Backup completed successfully." + Environment.NewLine +
