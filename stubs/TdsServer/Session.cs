@@ -12,7 +12,6 @@ class Session
 {
     const byte Tabular = 0x04, Done = 0xFD, DoneProc = 0xFE, DoneInProc = 0xFF;
     const ushort DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10;
-    static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 }; // SQL_Latin1_General_CP1_CI_AS
     static readonly Encoding Unicode = Encoding.Unicode;
 
     readonly TcpClient client;
@@ -58,8 +57,11 @@ class Session
                 }
             }
         }
-        catch (EndOfStreamException) { }
-        catch (IOException) { }
+        catch (Exception ex) when (!(ex is EndOfStreamException || ex is IOException))
+        {
+            Console.WriteLine("Session closed: " + ex.Message);
+        }
+        catch (Exception) { } // the client went away
         finally
         {
             connection?.Dispose();
@@ -139,7 +141,7 @@ class Session
             return false;
         }
         tokens.EnvChange(1, database, "master");
-        tokens.Byte(0xE3).UShort(8).Byte(7).Byte(5).Bytes(Collation).Byte(0);
+        tokens.Byte(0xE3).UShort(8).Byte(7).Byte(5).Bytes(ResultSet.Collation).Byte(0);
         tokens.EnvChange(4, packetSize.ToString(), "4096");
         var ack = new TokenWriter().Byte(1).Bytes(new byte[] { 0x74, 0, 0, 4 }).BVarChar("Microsoft SQL Server").Bytes(new byte[] { 15, 0, 0x07, 0xD0 });
         tokens.Byte(0xAD).UShort(ack.Length).Bytes(ack.ToArray());

@@ -49,8 +49,8 @@ class TokenWriter
 // A result set: COLMETADATA and ROW tokens typed from the PostgreSQL columns' .NET types.
 static class ResultSet
 {
-    static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
-    static readonly DateTime Epoch = new DateTime(1900, 1, 1);
+    public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 }; // SQL_Latin1_General_CP1_CI_AS
+    public static readonly DateTime Epoch = new DateTime(1900, 1, 1); // day 0 of datetime
 
     public static long Write(TokenWriter tokens, NpgsqlDataReader reader, List<object[]> rows)
     {
@@ -121,8 +121,6 @@ static class ResultSet
 // RPC parameter values as SqlClient sends them.
 static class ParameterValue
 {
-    static readonly DateTime Epoch = new DateTime(1900, 1, 1);
-
     public static object Read(BinaryReader reader)
     {
         byte type = reader.ReadByte();
@@ -136,7 +134,7 @@ static class ParameterValue
                 byte[] data = reader.ReadBytes(length);
                 if (type == 0x68) return data[0] != 0;
                 if (type == 0x6D) return length == 8 ? BitConverter.ToDouble(data) : BitConverter.ToSingle(data);
-                if (type == 0x6F) return Epoch.AddDays(BitConverter.ToInt32(data)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(data, 4) / 0.3));
+                if (type == 0x6F) return ResultSet.Epoch.AddDays(BitConverter.ToInt32(data)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(data, 4) / 0.3));
                 long integer = length == 1 ? data[0] : length == 2 ? BitConverter.ToInt16(data) : length == 4 ? BitConverter.ToInt32(data) : BitConverter.ToInt64(data);
                 return integer >= int.MinValue && integer <= int.MaxValue ? (object)(int)integer : integer; // int widens in PostgreSQL, bigint doesn't narrow
             }
