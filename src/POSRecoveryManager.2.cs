@@ -71,6 +71,7 @@ namespace POSRecoveryManager
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
                         string Query = string.Format("select Id, BillNo, Billdate from POSBill where Id = (select MAX(Id) from POSBill where DocSchemeId = {0})", docylId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
+                        dt.Clear();
                         da.Fill(dt);
                         string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
@@ -100,6 +101,7 @@ namespace POSRecoveryManager
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
                         string Query = string.Format("select Id, BillNo, Billdate from PTCBill where Id = (select MAX(Id) from PTCBill where DocSchemeId = {0})", docylId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
+                        dt.Clear();
                         da.Fill(dt);
                         string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
@@ -129,6 +131,7 @@ namespace POSRecoveryManager
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
                         string Query = string.Format("select Id, BillNo, Billdate from POSGVBill where Id = (select MAX(Id) from POSGVBill where DocSchemeId = {0})", docylId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
+                        dt.Clear();
                         da.Fill(dt);
                         string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
@@ -158,6 +161,7 @@ namespace POSRecoveryManager
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
                         string Query = string.Format("select Id, CNNo, CNDate from POSBillCN where Id = (select MAX(Id) from POSBillCN where DocSchemeId = {0})", docylId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
+                        dt.Clear();
                         da.Fill(dt);
                         string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
@@ -187,6 +191,7 @@ namespace POSRecoveryManager
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
                         string Query = string.Format("select Id, DNNo, DNDate from POSBILLDN where Id = (select MAX(Id) from POSBILLDN where DocSchemeId = {0})", docylId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
+                        dt.Clear();
                         da.Fill(dt);
                         string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
@@ -216,6 +221,7 @@ namespace POSRecoveryManager
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
                         string Query = string.Format("select Id, BillNo, BillDate from POSDEPREFBILL where Id = (select MAX(Id) from POSDEPREFBILL where DocSchemeId = {0})", docylId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
+                        dt.Clear();
                         da.Fill(dt);
                         string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
@@ -245,6 +251,7 @@ namespace POSRecoveryManager
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
                         string Query = string.Format("select Id, BillNo, BillDate from POSDEPREFBILL where Id = (select MAX(Id) from POSDEPREFBILL where DocSchemeId = {0})", docylId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
+                        dt.Clear();
                         da.Fill(dt);
                         string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
@@ -274,6 +281,7 @@ namespace POSRecoveryManager
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
                         string Query = string.Format("select Id, DocNo, DocDate from GRCDoc where Id = (select MAX(Id) from GRCDoc where DocSchemeId = {0})", docylId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
+                        dt.Clear();
                         da.Fill(dt);
                         string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
@@ -322,6 +330,7 @@ namespace POSRecoveryManager
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
                         string Query = string.Format("select Id, DocNo, DocDate from STFDoc where Id = (select MAX(Id) from STFDoc where DocSchemeId = {0})", docylId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
+                        dt.Clear();
                         da.Fill(dt);
                         string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
@@ -351,6 +360,7 @@ namespace POSRecoveryManager
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
                         string Query = string.Format("select Id, PacketNo, PacketDate from PacketDoc where Id = (select MAX(Id) from PacketDoc where DocSchemeId = {0})", docylId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
+                        dt.Clear();
                         da.Fill(dt);
                         string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
@@ -380,6 +390,7 @@ namespace POSRecoveryManager
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
                         string Query = string.Format("select Id, OrderNo, OrderDate from POSOrder where Id = (select MAX(Id) from POSOrder where DocSchemeId = {0})", docylId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
+                        dt.Clear();
                         da.Fill(dt);
                         string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
@@ -409,6 +420,7 @@ namespace POSRecoveryManager
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
                         string Query = string.Format("select Id, SlipNo, SlipDate from DeliverySlip where Id = (select MAX(Id) from DeliverySlip where DocSchemeId = {0})", docylId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
+                        dt.Clear();
                         da.Fill(dt);
                         string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)

@@ -19,22 +19,23 @@ namespace POSRecoveryManager.Tests
             using (var wizard = new Wizard())
             {
                 wizard.CreateRecoveryDatabase();
-                Wizard.Sql("NPOS", @"insert into POSBill values (1, '001B0000041', '2024-03-09', 1, 4), (2, '001B0000042', '2024-03-10', 1, 5);
+                Wizard.Sql("NPOS", @"insert into DocScheme (DocSchemeId, Name, PrefixFormat, ResetDay, ResetMonth, MenuName) values (5, 'Counter 2', 'C', 1, 4, 'POS Bill');
+                    insert into POSBill values (1, '001B0000041', '2024-03-09', 1, 4), (2, '001B0000042', '2024-03-10', 1, 5), (3, 'C000012', '2024-03-08', 5, 3);
                     insert into POSBillCN values (1, 'CN00007', '2024-05-10', 2);
                     insert into GRTDoc values (1, 'GRT00003', '2024-05-11', 4, '001G2425-0000009', 9), (2, 'GRT00002', '2024-05-11', 4, '001T2425-0000004', 4)");
                 wizard.Click("btnWizardNext_Click");
                 wizard.Click("btnWizardNext_Click");
                 var grid = (DataTable)wizard.Get<GridControl>("gridFilter").DataSource;
-                Assert.Equal(new[] { "POS Bill 001B0000042 42 [SDI]B43", "Credit Note CN00007 7 CN8", "Goods Return GRT00002 2 GRT3" },
+                Assert.Equal(new[] { "POS Bill 001B0000042 42 [SDI]B43", "POS Bill C000012 12 C13", "Credit Note CN00007 7 CN8", "Goods Return GRT00002 2 GRT3" },
                     Rows(grid, "DocType", "DocNo", "EffNumber", "EffDocNumber"));
 
                 wizard.Click("btnUpdateDocSeries_Click");
                 Assert.Equal("Done", wizard.Text("lblTaskDocSeriesUpdate"));
                 Assert.True(wizard.Get<Control>("btnCreateStoreDataFile").Enabled);
                 // the series starts at the reset day and month (1 April) of the document's year, or of the year before
-                Assert.Equal(new[] { "1 1Apr2023 42", "2 1Apr2024 7", "4 1Apr2024 2", "1000000 1Apr2024 5", "1000001 1Apr2024 9", "1000002 1Apr2024 4" },
+                Assert.Equal(new[] { "1 1Apr2023 42", "5 1Apr2023 12", "2 1Apr2024 7", "4 1Apr2024 2", "1000000 1Apr2024 3", "1000001 1Apr2024 9", "1000002 1Apr2024 4" },
                     Rows(Wizard.Sql("NPOS", "select * from DocNumberSeries order by Id"), "DocSchemeId", "SeriesCode", "CurrentValue"));
-                Assert.Equal(7, Wizard.Sql("NPOS", "select * from DocScheme").Rows.Count);
+                Assert.Equal(8, Wizard.Sql("NPOS", "select * from DocScheme").Rows.Count);
 
                 wizard.TargetDatabase(database: "webdb");
                 wizard.Click("btnUpdateDocSeries_Click");
