@@ -72,14 +72,13 @@ class Session
     {
         var data = new MemoryStream();
         byte type, status, first = 0;
-        bool firstPacket = true;
         do
         {
             byte[] header = ReadExactly(8);
             type = header[0];
             status = header[1];
-            if (firstPacket) first = status;
-            firstPacket = false;
+            if (data.Length == 0)
+                first = status;
             data.Write(ReadExactly(((header[2] << 8) | header[3]) - 8));
         } while ((status & 0x01) == 0);
         return (type, first, data.ToArray());
