@@ -23,6 +23,7 @@ namespace POSRecoveryManager.Tests
                     insert into POSBill values (1, '001B0000041', '2024-03-09', 1, 4), (2, '001B0000042', '2024-03-10', 1, 5), (3, 'C000012', '2024-03-08', 5, 3);
                     insert into POSBillCN values (1, 'CN00007', '2024-05-10', 2);
                     insert into GRTDoc values (1, 'GRT00003', '2024-05-11', 4, '001G2425-0000009', 9), (2, 'GRT00002', '2024-05-11', 4, '001T2425-0000004', 4)");
+                Assert.Equal("3 C000012", Rows(wizard.Form.GetDocDetail("POSBill"), "Id", "BillNo").Single());
                 wizard.Click("btnWizardNext_Click");
                 wizard.Click("btnWizardNext_Click");
                 var grid = (DataTable)wizard.Get<GridControl>("gridFilter").DataSource;

@@ -28,6 +28,6 @@ static class Translator
                 return m.Groups[1].Value;
             }, RegexOptions.IgnoreCase);
         });
-        return limit == null ? sql : Regex.Replace(sql, @"\s*;?\s*$", " LIMIT " + limit);
+        return limit == null ? sql : sql.TrimEnd().TrimEnd(';').TrimEnd() + " LIMIT " + limit;
     }
 }
