@@ -7,11 +7,6 @@ namespace POSRecoveryManager.Tests
 {
     public class RecoveryDatabaseTests
     {
-        public RecoveryDatabaseTests()
-        {
-            Wizard.Sql("ho", "delete from gateway.packdef; insert into gateway.packdef values ('001002003', '2')");
-        }
-
         [Fact]
         public void ResolveDownloadsTheLatestScriptsForTheHOCP()
         {

@@ -39,6 +39,8 @@ namespace POSRecoveryManager.Tests
                 }
             };
             timer.Start();
+            // the HO runs POS 001002003 with CP 2, the version the mirror has scripts for
+            Sql("ho", "delete from gateway.packdef; insert into gateway.packdef values ('001002003', '2')");
             Form = new POSRecoveryManager();
             Form.Show();
         }

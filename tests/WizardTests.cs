@@ -13,7 +13,6 @@ namespace POSRecoveryManager.Tests
         [Fact]
         public void StartShowsTheHODetailsFromTheConfiguration()
         {
-            Wizard.Sql("ho", "delete from gateway.packdef; insert into gateway.packdef values ('001002003', '2')");
             using (var wizard = new Wizard())
             {
                 Assert.Equal(new[] { "localhost", "5432", "ho", "ho" }, new[] { "txtOracleHost", "txtOraclePort", "txtOracleUser", "txtOraclePassword" }.Select(wizard.Text));
