@@ -307,7 +307,7 @@ namespace POSRecoveryManager
                     docSchemeId = Convert.ToInt32(dt1.Rows[0]["DocSchemeId"]);
                     resetDay = Convert.ToInt32(dt1.Rows[0]["ResetDay"]);
                     resetMonth = Convert.ToInt32(dt1.Rows[0]["ResetMonth"]);
-                    string Query = string.Format("select Id, DocNo, DocDate from GRTDoc where Id = (select MAX(Id) from GRTDoc)");
+                    string Query = string.Format("select Id, DocNo, DocDate from GRTDoc where Id = (select MAX(Id) from GRTDoc where DocSchemeId = {0})", docSchemeId);
                     da = new SqlDataAdapter(Query, TargetDBConnection);
                     da.Fill(dt);
                     if (dt.Rows.Count > 0)
@@ -596,7 +596,7 @@ namespace POSRecoveryManager
                         new Microsoft.SqlServer.Management.Common.ServerConnection(server, userName, password);
             Microsoft.SqlServer.Management.Smo.Server smoServer =
                                     new Microsoft.SqlServer.Management.Smo.Server(serverConnection);
-            String MDFFilePathToPass = MDFFilePath;
+            String MDFFilePathToPass = smoServer.DefaultFile + "Ho_Recovery.mdf";
 
             txtDataFileCurrentLoc.Text = MDFFilePathToPass;
 
@@ -644,31 +644,33 @@ namespace POSRecoveryManager
             }
             catch (Exception ex)
             {
+                WindowsHelper.ShowMessage("Error while fetching send and receive details.\n\nReason:" + ex.Message, MessageBoxIcon.Error);
                 CPOSMain.Logger.LogToFile("Error while fetching send and receive details.\n\nReason:" + ex.Message);
             }
         }
         private void ShowDBDetails()
         {
-            SqlConnection conn = new SqlConnection(TargetDBConnection);
-
-            conn.Open();
-
-            SqlCommand sqlComm = new SqlCommand("select @@version", conn);
-            string ver = Convert.ToString(sqlComm.ExecuteScalar());
-            ver = ver.Substring(0, ver.IndexOf("-"));
-            ServerConnection svrConn = new ServerConnection(txtWebDBHost.Text, txtWebDBUserName.Text, txtWebDBPassword.Text);
-            Microsoft.SqlServer.Management.Smo.Server smoServer = new Microsoft.SqlServer.Management.Smo.Server(svrConn);
-            _sqlServerVersion = ver + " " + smoServer.Information.VersionString;
-            lblSqlServerVersion.Text = _sqlServerVersion;
-
-            SqlDataAdapter da = new SqlDataAdapter("select CP,Version from SysInfo", conn);
-            DataTable dt = new DataTable();
-            da.Fill(dt);
-            if (dt.Rows.Count > 0)
+            using (SqlConnection conn = new SqlConnection(TargetDBConnection))
             {
-                string version = Convert.ToString(dt.Rows[0]["Version"]);
-                string cp = Convert.ToString(dt.Rows[0]["CP"]);
-                lblVersion.Text = GetUnpaddedVersion(version);
+                conn.Open();
+
+                SqlCommand sqlComm = new SqlCommand("select @@version", conn);
+                string ver = Convert.ToString(sqlComm.ExecuteScalar());
+                ver = ver.Substring(0, ver.IndexOf("-"));
+                ServerConnection svrConn = new ServerConnection(txtWebDBHost.Text, txtWebDBUserName.Text, txtWebDBPassword.Text);
+                Microsoft.SqlServer.Management.Smo.Server smoServer = new Microsoft.SqlServer.Management.Smo.Server(svrConn);
+                _sqlServerVersion = ver + " " + smoServer.Information.VersionString;
+                lblSqlServerVersion.Text = _sqlServerVersion;
+
+                SqlDataAdapter da = new SqlDataAdapter("select CP,Version from SysInfo", conn);
+                DataTable dt = new DataTable();
+                da.Fill(dt);
+                if (dt.Rows.Count > 0)
+                {
+                    string version = Convert.ToString(dt.Rows[0]["Version"]);
+                    string cp = Convert.ToString(dt.Rows[0]["CP"]);
+                    lblVersion.Text = GetUnpaddedVersion(version);
+                }
             }
         }
         #endregion

@@ -66,7 +66,7 @@ namespace POSRecoveryManager
                     lblLastSentOn.Text = Convert.ToDateTime(dt.Rows[0]["LASTMODIFIEDON"]).ToShortDateString();
                     lblDxSendId.Text = Convert.ToInt32(dt.Rows[0]["Id"]).ToString();
                     lblLocalSendStatus.Text = (Convert.ToInt32(dt.Rows[0]["STATUS"]) == 30) ? "Processed" :
-                         (Convert.ToInt32(dt.Rows[0]["STATUS"]) == 20) ? "Downloaded" : "Uploaded";
+                         (Convert.ToInt32(dt.Rows[0]["STATUS"]) == 20) ? "Downloaded" : (Convert.ToInt32(dt.Rows[0]["STATUS"]) == 10 ? "Uploaded" : "Failed");
                     lblWebSendStatus.Text = this.GetWebStatus(true, Convert.ToInt32(dt.Rows[0]["Id"]), CUID, out wStatus);
 
                     _lastDxSendDetails.DxSendId = Convert.ToInt32(dt.Rows[0]["Id"]);
@@ -224,10 +224,11 @@ namespace POSRecoveryManager
 
         private void btnUpdateDocSeries_Click(object sender, EventArgs e)
         {
+            SqlConnection _sqlCon = null;
             try
             {
                 SqlCommand _sqlCmd = null;
-                SqlConnection _sqlCon = new SqlConnection(this.TargetDBConnection);
+                _sqlCon = new SqlConnection(this.TargetDBConnection);
                 _sqlCon.Open();
                 string _seriesCode = "";
                 int _runningSeq;
@@ -287,6 +288,11 @@ namespace POSRecoveryManager
             {
                 lblTaskDocSeriesUpdate.Text = "Failed";
                 CPOSMain.Logger.LogToFile("Problem occured while updating document series.\n\nReason:" + ex.Message);
+            }
+            finally
+            {
+                if (_sqlCon != null)
+                    _sqlCon.Dispose();
             }
         }
 
@@ -440,7 +446,7 @@ namespace POSRecoveryManager
                         }
                         catch (Exception ex1)
                         {
-                            WindowsHelper.ShowMessage("Drop database failed.\n\nReason:" + ex1.InnerException.Message, MessageBoxIcon.Error);
+                            WindowsHelper.ShowMessage("Drop database failed.\n\nReason:" + ((ex1.InnerException != null) ? ex1.InnerException.Message : ex1.Message), MessageBoxIcon.Error);
                             return;
                         }
                     }
@@ -489,42 +495,44 @@ namespace POSRecoveryManager
                     Application.DoEvents();
 
                     CPOSMain.Logger.LogToFile("Disabling Foreign key constraints...");
-                    SqlConnection sqlCon = new SqlConnection(this.TargetDBConnection);
-                    sqlCon.Open();
-                    SqlCommand sqlCmd = new SqlCommand(@"spForeignKeyConstraints_Enable_Disable", sqlCon);
-                    sqlCmd.CommandType = CommandType.StoredProcedure;
-                    sqlCmd.Parameters.AddWithValue("Flag", 0);
-                    sqlCmd.ExecuteNonQuery();
-                    pBarViewProgress.PerformStep();
-                    CPOSMain.Logger.LogToFile("Foreign key constraints disabled.");
-
-                    lblValidatingWeb.Text = "Inserting metadata...";
-                    Application.DoEvents();
-                    scriptContents = File.ReadAllText(Path.Combine(Application.StartupPath, "CreateMetaData.sql"));
-                    sqlServer.ConnectionContext.ExecuteNonQuery(scriptContents);
-                    pBarViewProgress.PerformStep();
-                    lblValidatingWeb.Text = "Metadata inserted.";
-                    Application.DoEvents();
-                    lblValidatingWeb.Text = "Database Created and operational.";
-                    Application.DoEvents();
-
-                    DataTable dtTableCollection = new DataTable();
-                    TableCollection tableCollection = sqlServer.Databases[database].Tables;
-                    SqlDataAdapter _sqlDA = new SqlDataAdapter(@"select distinct POS_Table from recoveryInfo", sqlCon);
-                    _sqlDA.Fill(dtTableCollection);
-
-                    if (dtTableCollection.Rows.Count > 0 && tableCollection.Count > 0)
+                    using (SqlConnection sqlCon = new SqlConnection(this.TargetDBConnection))
                     {
-                        if (dtTableCollection.Rows.Count != tableCollection.Count)
+                        sqlCon.Open();
+                        SqlCommand sqlCmd = new SqlCommand(@"spForeignKeyConstraints_Enable_Disable", sqlCon);
+                        sqlCmd.CommandType = CommandType.StoredProcedure;
+                        sqlCmd.Parameters.AddWithValue("Flag", 0);
+                        sqlCmd.ExecuteNonQuery();
+                        pBarViewProgress.PerformStep();
+                        CPOSMain.Logger.LogToFile("Foreign key constraints disabled.");
+
+                        lblValidatingWeb.Text = "Inserting metadata...";
+                        Application.DoEvents();
+                        scriptContents = File.ReadAllText(Path.Combine(Application.StartupPath, "CreateMetaData.sql"));
+                        sqlServer.ConnectionContext.ExecuteNonQuery(scriptContents);
+                        pBarViewProgress.PerformStep();
+                        lblValidatingWeb.Text = "Metadata inserted.";
+                        Application.DoEvents();
+                        lblValidatingWeb.Text = "Database Created and operational.";
+                        Application.DoEvents();
+
+                        DataTable dtTableCollection = new DataTable();
+                        TableCollection tableCollection = sqlServer.Databases[database].Tables;
+                        SqlDataAdapter _sqlDA = new SqlDataAdapter(@"select distinct POS_Table from recoveryInfo", sqlCon);
+                        _sqlDA.Fill(dtTableCollection);
+
+                        if (dtTableCollection.Rows.Count > 0 && tableCollection.Count > 0)
                         {
-                            WindowsHelper.ShowMessage(string.Format("There is a mismatch in table count between recovery metadata and the tables in database created just now." + Environment.NewLine +
-                                "Table count in Recovery MetaData = {0}" + Environment.NewLine +
-                                "Table count in Database = {1}", dtTableCollection.Rows.Count, tableCollection.Count),
-                                MessageBoxIcon.Error);
-                            DropDataBase();
-                            lblValidatingWeb.Text = "Database dropped.";
-                            Application.DoEvents();
-                            return;
+                            if (dtTableCollection.Rows.Count != tableCollection.Count)
+                            {
+                                WindowsHelper.ShowMessage(string.Format("There is a mismatch in table count between recovery metadata and the tables in database created just now." + Environment.NewLine +
+                                    "Table count in Recovery MetaData = {0}" + Environment.NewLine +
+                                    "Table count in Database = {1}", dtTableCollection.Rows.Count, tableCollection.Count),
+                                    MessageBoxIcon.Error);
+                                DropDataBase();
+                                lblValidatingWeb.Text = "Database dropped.";
+                                Application.DoEvents();
+                                return;
+                            }
                         }
                     }
                     pBarViewProgress.Visible = false;

@@ -45,6 +45,8 @@ namespace POSRecoveryManager
                     newRow["hoCount"] = orarow["QTY"];
                     if (dtStockValidation.Rows.Count > 0)
                         newRow["storeCount"] = dtStockValidation.Select("SYS_STOCKTYPE = '" + Convert.ToString(orarow["ENTTYPE"]) + "'").Count() > 0 ? dtStockValidation.Select("SYS_STOCKTYPE = '" + Convert.ToString(orarow["ENTTYPE"]) + "'")[0]["Qty"] : 0;
+                    else
+                        newRow["storeCount"] = 0;
                     if (Convert.ToInt32(newRow["hoCount"]) == Convert.ToInt32(newRow["storeCount"]))
                         newRow["mismatch"] = "No";
                     else
@@ -112,12 +114,14 @@ namespace POSRecoveryManager
         {
             try
             {
-                OracleConnection _oLocalDBConnection = new OracleConnection(_oracleConnection);
-                _oLocalDBConnection.Open();
+                using (OracleConnection _oLocalDBConnection = new OracleConnection(_oracleConnection))
+                {
+                    _oLocalDBConnection.Open();
 
-                OracleCommand cmd = new OracleCommand(string.Format("DELETE from psite_event where admsite_code={0}  and eventtype = :eventType", StoreCode), _oLocalDBConnection);
-                cmd.Parameters.Add(new OracleParameter("eventType", eventType));
-                cmd.ExecuteNonQuery();
+                    OracleCommand cmd = new OracleCommand(string.Format("DELETE from psite_event where admsite_code={0}  and eventtype = :eventType", StoreCode), _oLocalDBConnection);
+                    cmd.Parameters.Add(new OracleParameter("eventType", eventType));
+                    cmd.ExecuteNonQuery();
+                }
             }
             catch (Exception ex)
             {
@@ -230,6 +234,8 @@ namespace POSRecoveryManager
                     newRow["hoCount"] = orarow["QTY"];
                     if (dtStockValidation.Rows.Count > 0)
                         newRow["storeCount"] = dtStockValidation.Select("SYS_STOCKTYPE = '" + Convert.ToString(orarow["ENTTYPE"]) + "'").Count() > 0 ? dtStockValidation.Select("SYS_STOCKTYPE = '" + Convert.ToString(orarow["ENTTYPE"]) + "'")[0]["Qty"] : 0;
+                    else
+                        newRow["storeCount"] = 0;
                     if (Convert.ToInt32(newRow["hoCount"]) == Convert.ToInt32(newRow["storeCount"]))
                         newRow["mismatch"] = "No";
                     else

@@ -398,26 +398,36 @@ namespace POSRecoveryManager
                     txtOracleUser.Text = sb.UserID;
                     txtOraclePassword.Text = sb.Password;
 
-                    OracleConnection con = new OracleConnection(_oracleConnection);
-                    con.Open();
-                    //This should also give the database version
-                    OracleCommand cmd = new OracleCommand("select banner from v$version where upper(banner) like '%DATABASE%'", con);
-                    lblOracleVersion.Text = Convert.ToString(cmd.ExecuteScalar());
-
-                    if (TestOracleConnection())
-                        lblValidatingLocal.Text = "Connected";
-                    else
-                        lblValidatingLocal.Text = "Connection Failed";
-
-                    //Get version of POS at HO
-                    var da = new OracleDataAdapter("select DB_Version,CP from Gateway.Packdef", con);
-                    DataTable dt = new DataTable();
-                    da.Fill(dt);
-
-                    if (dt.Rows.Count > 0)
+                    using (OracleConnection con = new OracleConnection(_oracleConnection))
                     {
-                        lblHOVersion.Text = Convert.ToString(dt.Rows[0]["DB_VERSION"]);
-                        lblHOCP.Text = Convert.ToString(dt.Rows[0]["CP"]);
+                        try
+                        {
+                            con.Open();
+                        }
+                        catch (Exception)
+                        {
+                            lblValidatingLocal.Text = "Connection Failed";
+                            return;
+                        }
+                        //This should also give the database version
+                        OracleCommand cmd = new OracleCommand("select banner from v$version where upper(banner) like '%DATABASE%'", con);
+                        lblOracleVersion.Text = Convert.ToString(cmd.ExecuteScalar());
+
+                        if (TestOracleConnection())
+                            lblValidatingLocal.Text = "Connected";
+                        else
+                            lblValidatingLocal.Text = "Connection Failed";
+
+                        //Get version of POS at HO
+                        var da = new OracleDataAdapter("select DB_Version,CP from Gateway.Packdef", con);
+                        DataTable dt = new DataTable();
+                        da.Fill(dt);
+
+                        if (dt.Rows.Count > 0)
+                        {
+                            lblHOVersion.Text = Convert.ToString(dt.Rows[0]["DB_VERSION"]);
+                            lblHOCP.Text = Convert.ToString(dt.Rows[0]["CP"]);
+                        }
                     }
 
                 }

@@ -22,7 +22,8 @@ namespace POSRecoveryManager.Tests
                 Wizard.Sql("NPOS", @"insert into DocScheme (DocSchemeId, Name, PrefixFormat, ResetDay, ResetMonth, MenuName) values (5, 'Counter 2', 'C', 1, 4, 'POS Bill');
                     insert into POSBill values (1, '001B0000041', '2024-03-09', 1, 4), (2, '001B0000042', '2024-03-10', 1, 5), (3, 'C000012', '2024-03-08', 5, 3);
                     insert into POSBillCN values (1, 'CN00007', '2024-05-10', 2);
-                    insert into GRTDoc values (1, 'GRT00003', '2024-05-11', 4, '001G2425-0000009', 9), (2, 'GRT00002', '2024-05-11', 4, '001T2425-0000004', 4)");
+                    insert into GRTDoc values (1, 'GRT00003', '2024-05-11', 4, '001G2425-0000009', 9), (2, 'GRT00002', '2024-05-11', 4, '001T2425-0000004', 4),
+                        (3, 'R000099', '2024-05-12', 6, null, null)");
                 Assert.Equal("3 C000012", Rows(wizard.Form.GetDocDetail("POSBill"), "Id", "BillNo").Single());
                 wizard.Click("btnWizardNext_Click");
                 wizard.Click("btnWizardNext_Click");
@@ -73,6 +74,9 @@ namespace POSRecoveryManager.Tests
                 wizard.Form.CreateDatabase(backup);
                 Assert.Equal("Ho_Recovery", wizard.Text("txtWebDBDatabase"));
                 Assert.Equal("001002003", Wizard.Sql("Ho_Recovery", "select Version from SysInfo").Rows[0][0]);
+                // the template is copied to the server's data folder and the copy is attached
+                Assert.EndsWith("/Ho_Recovery.mdf", wizard.Text("txtDataFileCurrentLoc"));
+                Assert.Equal(File.ReadAllBytes(backup), File.ReadAllBytes(wizard.Text("txtDataFileCurrentLoc")));
 
                 wizard.Form.CreateDatabase(backup);
                 Assert.Equal("A database with the name Ho_Recovery already exists on the server. Cannot create new database.", wizard.Message);
@@ -86,7 +90,6 @@ namespace POSRecoveryManager.Tests
             using (var wizard = new Wizard())
             {
                 wizard.CreateRecoveryDatabase();
-                Wizard.Sql("NPOS", "insert into Stock (StockType, Qty) values ('Saleable', 10), ('Damaged', 2)");
                 wizard.Form.StoreCode = 102;
                 DataTable shown = null;
                 wizard.OnDialog = dialog =>
@@ -94,6 +97,10 @@ namespace POSRecoveryManager.Tests
                     shown = (DataTable)dialog.Controls.OfType<GridControl>().Single().DataSource;
                     dialog.Close();
                 };
+                wizard.Click("btnStockVerification_LinkClicked");
+                Assert.Equal(new[] { "Damaged 3 0 Yes", "Saleable 10 0 Yes" }, Rows(shown, "Category", "hoCount", "storeCount", "mismatch").OrderBy(row => row));
+
+                Wizard.Sql("NPOS", "insert into Stock (StockType, Qty) values ('Saleable', 10), ('Damaged', 2)");
                 wizard.Click("btnStockVerification_LinkClicked");
                 Assert.Equal(new[] { "Damaged 3 2 Yes", "Saleable 10 10 No" }, Rows(shown, "Category", "hoCount", "storeCount", "mismatch").OrderBy(row => row));
 

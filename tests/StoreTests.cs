@@ -76,7 +76,7 @@ namespace POSRecoveryManager.Tests
                 PickStore(wizard, "none");
                 Assert.Equal("", wizard.Text("txtStoreCUID"));
                 PickStore(wizard, "CUID-1");
-                Assert.Equal(new[] { "Failed", "Failed", "Uploaded", "Processed" },
+                Assert.Equal(new[] { "Failed", "Failed", "Failed", "Processed" },
                     new[] { "lblLocalDXreceiveStatus", "lblWebDXreceiveStatus", "lblLocalSendStatus", "lblWebSendStatus" }.Select(wizard.Text));
             }
         }

@@ -21,6 +21,19 @@ namespace POSRecoveryManager.Tests
                 Assert.Equal("2", wizard.Text("lblHOCP"));
                 Assert.Equal("Connected", wizard.Text("lblValidatingLocal"));
             }
+
+            // an HO database that can't be reached
+            string config = Path.Combine(Application.StartupPath, "GinApps.config"), original = File.ReadAllText(config);
+            File.WriteAllText(config, original.Replace("5432", "5999"));
+            try
+            {
+                using (var wizard = new Wizard())
+                    Assert.Equal("Connection Failed", wizard.Text("lblValidatingLocal"));
+            }
+            finally
+            {
+                File.WriteAllText(config, original);
+            }
         }
 
         [Fact]
