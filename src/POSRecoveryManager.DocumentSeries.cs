@@ -23,9 +23,6 @@ namespace POSRecoveryManager
         #region Document Series Updation
         public void UpdateDocumentSeries()
         {
-            DataTable dtTo = new DataTable();
-            String strDocNo = "";
-            String sDocno = "";
             Dictionary<string, string> transactions = new Dictionary<string, string>();
             transactions.Add("POS Bill", "POSBILL");
             transactions.Add("Credit Note", "POSBillCN");
@@ -65,15 +62,13 @@ namespace POSRecoveryManager
                     da.Fill(dt1);
                     foreach (DataRow dr in dt1.Rows)
                     {
-                        int docylId = Convert.ToInt32(dr["DocSchemeId"]);
-                        docSchemeId = docylId;
+                        docSchemeId = Convert.ToInt32(dr["DocSchemeId"]);
                         resetDay = Convert.ToInt32(dr["ResetDay"]);
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
-                        string Query = string.Format("select Id, BillNo, Billdate from POSBill where Id = (select MAX(Id) from POSBill where DocSchemeId = {0})", docylId);
+                        string Query = string.Format("select Id, BillNo, Billdate from POSBill where Id = (select MAX(Id) from POSBill where DocSchemeId = {0})", docSchemeId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
                         dt.Clear();
                         da.Fill(dt);
-                        string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
                         {
                             docNo = Convert.ToString(dt.Rows[0]["BillNo"]);
@@ -95,15 +90,13 @@ namespace POSRecoveryManager
                     da.Fill(dt1);
                     foreach (DataRow dr in dt1.Rows)
                     {
-                        int docylId = Convert.ToInt32(dr["DocSchemeId"]);
-                        docSchemeId = docylId;
+                        docSchemeId = Convert.ToInt32(dr["DocSchemeId"]);
                         resetDay = Convert.ToInt32(dr["ResetDay"]);
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
-                        string Query = string.Format("select Id, BillNo, Billdate from PTCBill where Id = (select MAX(Id) from PTCBill where DocSchemeId = {0})", docylId);
+                        string Query = string.Format("select Id, BillNo, Billdate from PTCBill where Id = (select MAX(Id) from PTCBill where DocSchemeId = {0})", docSchemeId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
                         dt.Clear();
                         da.Fill(dt);
-                        string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
                         {
                             docNo = Convert.ToString(dt.Rows[0]["BillNo"]);
@@ -125,15 +118,13 @@ namespace POSRecoveryManager
                     da.Fill(dt1);
                     foreach (DataRow dr in dt1.Rows)
                     {
-                        int docylId = Convert.ToInt32(dr["DocSchemeId"]);
-                        docSchemeId = docylId;
+                        docSchemeId = Convert.ToInt32(dr["DocSchemeId"]);
                         resetDay = Convert.ToInt32(dr["ResetDay"]);
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
-                        string Query = string.Format("select Id, BillNo, Billdate from POSGVBill where Id = (select MAX(Id) from POSGVBill where DocSchemeId = {0})", docylId);
+                        string Query = string.Format("select Id, BillNo, Billdate from POSGVBill where Id = (select MAX(Id) from POSGVBill where DocSchemeId = {0})", docSchemeId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
                         dt.Clear();
                         da.Fill(dt);
-                        string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
                         {
                             docNo = Convert.ToString(dt.Rows[0]["BillNo"]);
@@ -155,15 +146,13 @@ namespace POSRecoveryManager
                     da.Fill(dt1);
                     foreach (DataRow dr in dt1.Rows)
                     {
-                        int docylId = Convert.ToInt32(dr["DocSchemeId"]);
-                        docSchemeId = docylId;
+                        docSchemeId = Convert.ToInt32(dr["DocSchemeId"]);
                         resetDay = Convert.ToInt32(dr["ResetDay"]);
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
-                        string Query = string.Format("select Id, CNNo, CNDate from POSBillCN where Id = (select MAX(Id) from POSBillCN where DocSchemeId = {0})", docylId);
+                        string Query = string.Format("select Id, CNNo, CNDate from POSBillCN where Id = (select MAX(Id) from POSBillCN where DocSchemeId = {0})", docSchemeId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
                         dt.Clear();
                         da.Fill(dt);
-                        string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
                         {
                             docNo = Convert.ToString(dt.Rows[0]["CNNo"]);
@@ -185,15 +174,13 @@ namespace POSRecoveryManager
                     da.Fill(dt1);
                     foreach (DataRow dr in dt1.Rows)
                     {
-                        int docylId = Convert.ToInt32(dr["DocSchemeId"]);
-                        docSchemeId = docylId;
+                        docSchemeId = Convert.ToInt32(dr["DocSchemeId"]);
                         resetDay = Convert.ToInt32(dr["ResetDay"]);
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
-                        string Query = string.Format("select Id, DNNo, DNDate from POSBILLDN where Id = (select MAX(Id) from POSBILLDN where DocSchemeId = {0})", docylId);
+                        string Query = string.Format("select Id, DNNo, DNDate from POSBILLDN where Id = (select MAX(Id) from POSBILLDN where DocSchemeId = {0})", docSchemeId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
                         dt.Clear();
                         da.Fill(dt);
-                        string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
                         {
                             docNo = Convert.ToString(dt.Rows[0]["DNNo"]);
@@ -215,15 +202,13 @@ namespace POSRecoveryManager
                     da.Fill(dt1);
                     foreach (DataRow dr in dt1.Rows)
                     {
-                        int docylId = Convert.ToInt32(dr["DocSchemeId"]);
-                        docSchemeId = docylId;
+                        docSchemeId = Convert.ToInt32(dr["DocSchemeId"]);
                         resetDay = Convert.ToInt32(dr["ResetDay"]);
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
-                        string Query = string.Format("select Id, BillNo, BillDate from POSDEPREFBILL where Id = (select MAX(Id) from POSDEPREFBILL where DocSchemeId = {0})", docylId);
+                        string Query = string.Format("select Id, BillNo, BillDate from POSDEPREFBILL where Id = (select MAX(Id) from POSDEPREFBILL where DocSchemeId = {0})", docSchemeId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
                         dt.Clear();
                         da.Fill(dt);
-                        string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
                         {
                             docNo = Convert.ToString(dt.Rows[0]["BillNo"]);
@@ -245,15 +230,13 @@ namespace POSRecoveryManager
                     da.Fill(dt1);
                     foreach (DataRow dr in dt1.Rows)
                     {
-                        int docylId = Convert.ToInt32(dr["DocSchemeId"]);
-                        docSchemeId = docylId;
+                        docSchemeId = Convert.ToInt32(dr["DocSchemeId"]);
                         resetDay = Convert.ToInt32(dr["ResetDay"]);
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
-                        string Query = string.Format("select Id, BillNo, BillDate from POSDEPREFBILL where Id = (select MAX(Id) from POSDEPREFBILL where DocSchemeId = {0})", docylId);
+                        string Query = string.Format("select Id, BillNo, BillDate from POSDEPREFBILL where Id = (select MAX(Id) from POSDEPREFBILL where DocSchemeId = {0})", docSchemeId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
                         dt.Clear();
                         da.Fill(dt);
-                        string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
                         {
                             docNo = Convert.ToString(dt.Rows[0]["BillNo"]);
@@ -275,15 +258,13 @@ namespace POSRecoveryManager
                     da.Fill(dt1);
                     foreach (DataRow dr in dt1.Rows)
                     {
-                        int docylId = Convert.ToInt32(dr["DocSchemeId"]);
-                        docSchemeId = docylId;
+                        docSchemeId = Convert.ToInt32(dr["DocSchemeId"]);
                         resetDay = Convert.ToInt32(dr["ResetDay"]);
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
-                        string Query = string.Format("select Id, DocNo, DocDate from GRCDoc where Id = (select MAX(Id) from GRCDoc where DocSchemeId = {0})", docylId);
+                        string Query = string.Format("select Id, DocNo, DocDate from GRCDoc where Id = (select MAX(Id) from GRCDoc where DocSchemeId = {0})", docSchemeId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
                         dt.Clear();
                         da.Fill(dt);
-                        string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
                         {
                             docNo = Convert.ToString(dt.Rows[0]["DocNo"]);
@@ -324,15 +305,13 @@ namespace POSRecoveryManager
                     da.Fill(dt1);
                     foreach (DataRow dr in dt1.Rows)
                     {
-                        int docylId = Convert.ToInt32(dr["DocSchemeId"]);
-                        docSchemeId = docylId;
+                        docSchemeId = Convert.ToInt32(dr["DocSchemeId"]);
                         resetDay = Convert.ToInt32(dr["ResetDay"]);
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
-                        string Query = string.Format("select Id, DocNo, DocDate from STFDoc where Id = (select MAX(Id) from STFDoc where DocSchemeId = {0})", docylId);
+                        string Query = string.Format("select Id, DocNo, DocDate from STFDoc where Id = (select MAX(Id) from STFDoc where DocSchemeId = {0})", docSchemeId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
                         dt.Clear();
                         da.Fill(dt);
-                        string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
                         {
                             docNo = Convert.ToString(dt.Rows[0]["DocNo"]);
@@ -354,15 +333,13 @@ namespace POSRecoveryManager
                     da.Fill(dt1);
                     foreach (DataRow dr in dt1.Rows)
                     {
-                        int docylId = Convert.ToInt32(dr["DocSchemeId"]);
-                        docSchemeId = docylId;
+                        docSchemeId = Convert.ToInt32(dr["DocSchemeId"]);
                         resetDay = Convert.ToInt32(dr["ResetDay"]);
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
-                        string Query = string.Format("select Id, PacketNo, PacketDate from PacketDoc where Id = (select MAX(Id) from PacketDoc where DocSchemeId = {0})", docylId);
+                        string Query = string.Format("select Id, PacketNo, PacketDate from PacketDoc where Id = (select MAX(Id) from PacketDoc where DocSchemeId = {0})", docSchemeId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
                         dt.Clear();
                         da.Fill(dt);
-                        string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
                         {
                             docNo = Convert.ToString(dt.Rows[0]["PacketNo"]);
@@ -384,15 +361,13 @@ namespace POSRecoveryManager
                     da.Fill(dt1);
                     foreach (DataRow dr in dt1.Rows)
                     {
-                        int docylId = Convert.ToInt32(dr["DocSchemeId"]);
-                        docSchemeId = docylId;
+                        docSchemeId = Convert.ToInt32(dr["DocSchemeId"]);
                         resetDay = Convert.ToInt32(dr["ResetDay"]);
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
-                        string Query = string.Format("select Id, OrderNo, OrderDate from POSOrder where Id = (select MAX(Id) from POSOrder where DocSchemeId = {0})", docylId);
+                        string Query = string.Format("select Id, OrderNo, OrderDate from POSOrder where Id = (select MAX(Id) from POSOrder where DocSchemeId = {0})", docSchemeId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
                         dt.Clear();
                         da.Fill(dt);
-                        string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
                         {
                             docNo = Convert.ToString(dt.Rows[0]["OrderNo"]);
@@ -414,15 +389,13 @@ namespace POSRecoveryManager
                     da.Fill(dt1);
                     foreach (DataRow dr in dt1.Rows)
                     {
-                        int docylId = Convert.ToInt32(dr["DocSchemeId"]);
-                        docSchemeId = docylId;
+                        docSchemeId = Convert.ToInt32(dr["DocSchemeId"]);
                         resetDay = Convert.ToInt32(dr["ResetDay"]);
                         resetMonth = Convert.ToInt32(dr["ResetMonth"]);
-                        string Query = string.Format("select Id, SlipNo, SlipDate from DeliverySlip where Id = (select MAX(Id) from DeliverySlip where DocSchemeId = {0})", docylId);
+                        string Query = string.Format("select Id, SlipNo, SlipDate from DeliverySlip where Id = (select MAX(Id) from DeliverySlip where DocSchemeId = {0})", docSchemeId);
                         da = new SqlDataAdapter(Query, TargetDBConnection);
                         dt.Clear();
                         da.Fill(dt);
-                        string docDateValue = string.Empty;
                         if (dt.Rows.Count > 0)
                         {
                             docNo = Convert.ToString(dt.Rows[0]["SlipNo"]);
@@ -441,12 +414,12 @@ namespace POSRecoveryManager
             }
             gridFilter.DataSource = _dtDocCollections;
         }
-        private void AddRow(DataTable _dtDocCollections, String docType, string documentNumber, int docSchemeId,
+        private void AddRow(DataTable dtDocCollections, String docType, string documentNumber, int docSchemeId,
                            DateTime? docDate, int resetDay, int resetMonth)
         {
             string prefix;
             string suffix;
-            DataRow dr = _dtDocCollections.NewRow();
+            DataRow dr = dtDocCollections.NewRow();
             dr["DocType"] = docType;
             dr["DocNo"] = documentNumber;
             dr["DocSchemeId"] = docSchemeId;
@@ -458,13 +431,12 @@ namespace POSRecoveryManager
             dr["ResetDay"] = resetDay;
             dr["ResetMonth"] = resetMonth;
             dr["EffDocNumber"] = GetNextNumber(Convert.ToInt32(dr["EffNumber"]),prefix, suffix);
-            _dtDocCollections.Rows.Add(dr);
+            dtDocCollections.Rows.Add(dr);
         }
         public int GetEffectiveDocNumber(string docNo,string docType, int docSchemeId, out string prefix, out string suffix)
         {
             prefix = "";
             suffix = "";
-            int ret = 0;
             DataTable dt = new DataTable();
             SqlDataAdapter da = new SqlDataAdapter("Select PrefixFormat, SuffixFormat from DocScheme where MenuName = @MenuName and DocSchemeId = @DocSchemeId", TargetDBConnection);
             da.SelectCommand.Parameters.AddWithValue("@MenuName", docType ?? string.Empty);
@@ -473,19 +445,18 @@ namespace POSRecoveryManager
             if (dt.Rows.Count == 0) return 0;
             prefix = Convert.ToString(dt.Rows[0]["PrefixFormat"]);
             suffix = Convert.ToString(dt.Rows[0]["SuffixFormat"]);
-            string preffix = prefix.Replace("[", "").Replace("]", "");
-            string sufffix = suffix.Replace("[", "").Replace("]", "");
-            docNo = docNo.Remove(0, preffix.Length);
+            string plainPrefix = prefix.Replace("[", "").Replace("]", "");
+            string plainSuffix = suffix.Replace("[", "").Replace("]", "");
+            docNo = docNo.Remove(0, plainPrefix.Length);
             char[] charArray = docNo.ToCharArray();
             Array.Reverse(charArray);
             docNo = new string(charArray);
-            docNo = docNo.Remove(0, sufffix.Length);
+            docNo = docNo.Remove(0, plainSuffix.Length);
             charArray = docNo.ToCharArray();
             Array.Reverse(charArray);
             docNo = new string(charArray);
             docNo = docNo.TrimStart(new Char[] { '0' });
-            ret = Convert.ToInt32(docNo);
-            return ret;
+            return Convert.ToInt32(docNo);
         }
         public int GetDocSchemeId(string docType)
         {
@@ -668,7 +639,6 @@ namespace POSRecoveryManager
                 if (dt.Rows.Count > 0)
                 {
                     string version = Convert.ToString(dt.Rows[0]["Version"]);
-                    string cp = Convert.ToString(dt.Rows[0]["CP"]);
                     lblVersion.Text = GetUnpaddedVersion(version);
                 }
             }
