@@ -538,20 +538,18 @@ namespace POSRecoveryManager
         private void CreateSQLDatabase(string server, string userName, string password, string MDFFilePath, out bool databaseExists)
         {
             databaseExists = false;
-            String strProvider;
             System.Data.SqlClient.SqlConnectionStringBuilder connectionStringBuilder = new System.Data.SqlClient.SqlConnectionStringBuilder();
             connectionStringBuilder.DataSource = server;
             connectionStringBuilder.UserID = userName;
             connectionStringBuilder.Password = password;
 
-            strProvider = connectionStringBuilder.ConnectionString;
-            System.Data.SqlClient.SqlConnection connCheckDB = new SqlConnection(strProvider);
+            System.Data.SqlClient.SqlConnection connCheckDB = new SqlConnection(connectionStringBuilder.ConnectionString);
 
             try
             {
                 connCheckDB.Open();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 throw;
             }

@@ -256,7 +256,6 @@ namespace POSRecoveryManager
 
         private void btnResolvePOSVersion_Click(object sender, EventArgs e)
         {
-            string hoVersion = string.Empty;
             string remoteFile = string.Empty;
             string localFile = string.Empty;
             string[] tokens;
@@ -295,14 +294,14 @@ namespace POSRecoveryManager
             }
             catch (Exception exDownload)
             {
-                string sFailream = string.Format("Update list cannot be downloaded. The default update location is set as {0}, but the location/file cannot be reached from your network system." + Environment.NewLine + "Please change the update location from HO Auto Update utility and try again.",
+                string sFailureMessage = string.Format("Update list cannot be downloaded. The default update location is set as {0}, but the location/file cannot be reached from your network system." + Environment.NewLine + "Please change the update location from HO Auto Update utility and try again.",
                 mirrorServer);
 
                 CPOSMain.Logger.LogError(exDownload);
                 CPOSMain.Logger.LogToFile("3- Updates_100 cannot be downloaded.");
                 _posVersionResolved = false;
                 lblPatchDownloadStatus.Text = "Failed";
-                WindowsHelper.ShowMessage(sFailream, MessageBoxIcon.Error);
+                WindowsHelper.ShowMessage(sFailureMessage, MessageBoxIcon.Error);
                 return;
             }
             CPOSMain.Logger.LogToFile("4- Updates_100 is downloaded.");
@@ -326,9 +325,7 @@ namespace POSRecoveryManager
                     if (string.Compare(tokens[1], lblHOCP.Text) != 0)
                         continue;
 
-                    hoVersion = tokens[0];
-
-                    versions.Add(hoVersion);
+                    versions.Add(tokens[0]);
                 }
             }
 
@@ -353,15 +350,15 @@ namespace POSRecoveryManager
             }
             catch (Exception exDownload)
             {
-                string sFailream = string.Format("Database script file cannot be downloaded. The default update location is set as {0}, but the location/file cannot be reached from your network system." + Environment.NewLine + "Please change the update location from HO Auto Update utility and try again.",
+                string sFailureMessage = string.Format("Database script file cannot be downloaded. The default update location is set as {0}, but the location/file cannot be reached from your network system." + Environment.NewLine + "Please change the update location from HO Auto Update utility and try again.",
                 mirrorServer);
-                sFailream = sFailream + Environment.NewLine + "Reason for failure: " + exDownload.Message;
+                sFailureMessage = sFailureMessage + Environment.NewLine + "Reason for failure: " + exDownload.Message;
                 CPOSMain.Logger.LogError(exDownload);
                 CPOSMain.Logger.LogToFile("11- Schema file cannot be downloaded");
                 _posVersionResolved = false;
                 lblPatchDownloadStatus.Text = "Failed";
 
-                WindowsHelper.ShowMessage(sFailream, MessageBoxIcon.Error);
+                WindowsHelper.ShowMessage(sFailureMessage, MessageBoxIcon.Error);
                 return;
             }
 
@@ -399,14 +396,14 @@ namespace POSRecoveryManager
             }
             catch (Exception exDownload)
             {
-                string sFailream = string.Format("Database script file cannot be downloaded. The default update location is set as {0}, but the location/file cannot be reached from your network system." + Environment.NewLine + "Please change the update location from HO Auto Update utility and try again.",
+                string sFailureMessage = string.Format("Database script file cannot be downloaded. The default update location is set as {0}, but the location/file cannot be reached from your network system." + Environment.NewLine + "Please change the update location from HO Auto Update utility and try again.",
                 mirrorServer);
-                sFailream = sFailream + Environment.NewLine + "Reason for failure: " + exDownload.Message;
+                sFailureMessage = sFailureMessage + Environment.NewLine + "Reason for failure: " + exDownload.Message;
                 CPOSMain.Logger.LogError(exDownload);
                 CPOSMain.Logger.LogToFile("19- Meta data file cannot be downloaded");
                 _posVersionResolved = false;
                 lblPatchDownloadStatus.Text = "Failed";
-                WindowsHelper.ShowMessage(sFailream, MessageBoxIcon.Error);
+                WindowsHelper.ShowMessage(sFailureMessage, MessageBoxIcon.Error);
                 return;
             }
 

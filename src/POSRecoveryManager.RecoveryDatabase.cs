@@ -82,17 +82,16 @@ namespace POSRecoveryManager
 
         private void GetWebDBDetails()
         {
-            string _sqlGetWebDetails = string.Format(@"select * from psite_webdb_configuration where EffectiveDate <= SysDate order by effectivedate desc");
+            string _sqlGetWebDetails = @"select * from psite_webdb_configuration where EffectiveDate <= SysDate order by effectivedate desc";
             OracleDataAdapter _oraDA = new OracleDataAdapter(_sqlGetWebDetails, _oracleConnection);
             DataTable _dt = new DataTable();
             _oraDA.Fill(_dt);
 
             if (_dt.Rows.Count > 0)
             {
-                string _strWebDBConnection = string.Format("Data Source= {0}; Integrated Security=false; User ID={1};Password={2};Initial Catalog={3}",
+                _webConnection = string.Format("Data Source= {0}; Integrated Security=false; User ID={1};Password={2};Initial Catalog={3}",
                     Convert.ToString(_dt.Rows[0]["HOSTNAME"]), Convert.ToString(_dt.Rows[0]["USERNAME"]),
                     Convert.ToString(_dt.Rows[0]["PASSWORD"]), Convert.ToString(_dt.Rows[0]["DATABASE"]));
-                _webConnection = _strWebDBConnection;
             }
         }
 
@@ -131,12 +130,7 @@ namespace POSRecoveryManager
             {
                 try
                 {
-                    SqlDataAdapter _sqlDA = null;
-                    string _strWebStringCmd = "";
-
-                    status = 0;
-
-                    _strWebStringCmd = isSendId ? string.Format(@"select CASE WHEN Signature = HASHBYTES('MD5', '10' + LTRIM(RTRIM(STR(DxsendId)))) THEN 10
+                    string _strWebStringCmd = isSendId ? string.Format(@"select CASE WHEN Signature = HASHBYTES('MD5', '10' + LTRIM(RTRIM(STR(DxsendId)))) THEN 10
                                                          WHEN  Signature = HASHBYTES('MD5', '30' + LTRIM(RTRIM(STR(DxsendId)))) THEN 30
                                                          WHEN  Signature = HASHBYTES('MD5', '-10' + LTRIM(RTRIM(STR(DxsendId)))) THEN -10
                                                          WHEN  Signature = HASHBYTES('MD5', '40' + LTRIM(RTRIM(STR(DxsendId)))) THEN 40
@@ -147,7 +141,7 @@ namespace POSRecoveryManager
                                                          WHEN  Signature = HASHBYTES('MD5', '40' + LTRIM(RTRIM(STR(DxsendId)))) THEN 40
                                           End Status from DataExchange where DxReceiveId = {0}", id);
 
-                    _sqlDA = new SqlDataAdapter(_strWebStringCmd, this.WebDBConnection);
+                    SqlDataAdapter _sqlDA = new SqlDataAdapter(_strWebStringCmd, this.WebDBConnection);
 
                     DataTable dt = new DataTable();
                     _sqlDA.Fill(dt);
@@ -208,8 +202,6 @@ namespace POSRecoveryManager
 
         private string GetNextNumber(int effNumber, string prefix, string suffix)
         {
-            string _number = "";
-
             if (prefix.Contains("[YYYY]")) prefix = prefix.Replace("[YYYY]", DateTime.Now.Year.ToString());
             if (prefix.Contains("[DD]")) prefix = prefix.Replace("[DD]", DateTime.Now.Day.ToString());
             if (prefix.Contains("[MM]")) prefix = prefix.Replace("[MM]", DateTime.Now.Month.ToString());
@@ -218,8 +210,7 @@ namespace POSRecoveryManager
             if (suffix.Contains("[DD]")) suffix = suffix.Replace("[DD]", DateTime.Now.Day.ToString());
             if (suffix.Contains("[MM]")) suffix = suffix.Replace("[MM]", DateTime.Now.Month.ToString());
 
-            _number = prefix + (effNumber + 1) + suffix;
-            return _number;
+            return prefix + (effNumber + 1) + suffix;
         }
 
         private void btnUpdateDocSeries_Click(object sender, EventArgs e)
@@ -380,18 +371,16 @@ namespace POSRecoveryManager
 
             if (!_posVersionResolved)
             {
-                WindowsHelper.ShowMessage(string.Format("Compatible Database Creation script not found. Cannot proceed."), MessageBoxIcon.Error);
+                WindowsHelper.ShowMessage("Compatible Database Creation script not found. Cannot proceed.", MessageBoxIcon.Error);
                 return;
             }
 
-            string _connectionString;
             SqlConnectionStringBuilder _sqlConnBuilder = new SqlConnectionStringBuilder();
             _sqlConnBuilder.DataSource = txtWebDBHost.Text;
             _sqlConnBuilder.UserID = txtWebDBUserName.Text;
             _sqlConnBuilder.Password = txtWebDBPassword.Text;
-            _connectionString = _sqlConnBuilder.ConnectionString;
 
-            SqlConnection _sqlCon = new SqlConnection(_connectionString);
+            SqlConnection _sqlCon = new SqlConnection(_sqlConnBuilder.ConnectionString);
             try
             {
                 lblValidatingWeb.Text = "Checking database connection...";
@@ -415,7 +404,7 @@ namespace POSRecoveryManager
 
             try
             {
-                Dictionary<string, string> prequisiteErrorMsg = new Dictionary<string, string>();
+                Dictionary<string, string> prequisiteErrorMsg;
                 string _errorMsg = "";
 
                 if (!PerformPrerequisiteChecks(out prequisiteErrorMsg))
@@ -584,7 +573,7 @@ namespace POSRecoveryManager
                 default: return "";
             }
         }
-    }
 
-    #endregion
+        #endregion
+    }
 }

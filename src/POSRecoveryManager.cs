@@ -173,8 +173,7 @@ namespace POSRecoveryManager
             _dataImportSuccessful = false;
             lblSqlServerVersion.Text = "";
             btnWizardPrevious.Enabled = false;
-            var user = System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
-            txtDataFileCopiedLocation.Text = user;
+            txtDataFileCopiedLocation.Text = System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
 
             
             _lastDxReceiveDetails = new LastDXReceiveDetails();
@@ -260,7 +259,7 @@ namespace POSRecoveryManager
                     sql.Open();
                     return true;
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     return false;
                 }
@@ -280,7 +279,7 @@ namespace POSRecoveryManager
                     oracle.Open();
                     return true;
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     return false;
                 }
