@@ -68,7 +68,7 @@ namespace POSRecoveryManager.Tests
             Set("txtWebDBDatabase", database);
         }
 
-        // J5 and J6: resolves the version and creates NPOS from the mirror's scripts, replacing an old one.
+        // Resolves the version and creates NPOS from the mirror's scripts, replacing an old one.
         public void CreateRecoveryDatabase()
         {
             TargetDatabase();
